@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Puts the object back where it was at load every time it is enabled.
+/// </summary>
+public class carUIPhysics : MonoBehaviour
+{
+    private Vector3 initPos;
+
+    private void Awake()
+    {
+        this.initPos = base.transform.position;
+    }
+
+    private void OnEnable()
+    {
+        base.transform.position = this.initPos;
+    }
+}
