@@ -64,6 +64,7 @@ public class Camera2d : MonoBehaviour {
 								// a negative one means pinching.
 								prevDist = ((Input.GetTouch(0).position - Input.GetTouch(0).deltaPosition) - (Input.GetTouch(1).position - Input.GetTouch(1).deltaPosition));
 								touchDiff = curDist.magnitude - prevDist.magnitude;
+								zoomFunction();
 							}
 						}
 					

@@ -110,14 +110,13 @@ public class RaycastButtonClick : MonoBehaviour {
 		        // Construct a ray from the current touch coordinates
 		        Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(i).position);
 		        if (Physics.Raycast(ray, out hit)) {
-		        	// These two plane names get their own messages; any other hit object receives
-		        	// "OnMouseDown", which this script itself does not define.
+		        	// These two plane names get their own messages; a tap on this button runs its action.
 		        	if(hit.transform.gameObject.name == "charecterMovePlane"){
 		        		hit.transform.gameObject.SendMessage("charMoveTouched", hit);
 		        	}else if(hit.transform.gameObject.name == "Celeb Plane(Clone)"){
 		        		hit.transform.gameObject.SendMessage("objectTouched");
-		        	}else{
-		        		hit.transform.gameObject.SendMessage("OnMouseDown");
+		        	}else if(hit.transform == transform){
+		        		OnMouseDownRayCast();
 		        	}
 		        }
 	       		} 
@@ -132,8 +131,8 @@ public class RaycastButtonClick : MonoBehaviour {
 		        		hit.transform.gameObject.SendMessage("charMoveTouched", hit);
 		        	}else if(hit.transform.gameObject.name == "Celeb Plane(Clone)"){
 		        		hit.transform.gameObject.SendMessage("objectTouched");
-		        	}else{
-		        		hit.transform.gameObject.SendMessage("OnMouseDown");
+		        	}else if(hit.transform == transform){
+		        		OnMouseDownRayCast();
 		        	}
         		}
 		    }
@@ -299,6 +298,7 @@ public class RaycastButtonClick : MonoBehaviour {
 		}else if (CURRENT_MODE == CurrentMode.CAMERA_CHANGE)
 		{
 			Debug.Log("Camera clicked -------------------");
+			cameraRef.cameraSwap();
 		}else if (CURRENT_MODE == CurrentMode.CHANGETEXTURE)
 		{
 			changeTexture();

@@ -12,7 +12,7 @@ public class carSelection : MonoBehaviour {
 	PlayerPrefs.SetString("CarPlayerBENZPurchased",string.Empty);
 	PlayerPrefs.SetString("CarPlayerBUGATTIPurchased",string.Empty);
 	PlayerPrefs.SetString("CarPlayerFORDPurchased",string.Empty);
-	PlayerPrefs.SetString("CarPlayerSPORTPurchased",string.Empty);
+	PlayerPrefs.SetString("CarPlayerSPORTSPurchased",string.Empty);
 	PlayerPrefs.SetString("CarPlayerLAMBOGINIPurchased",string.Empty);
 	PlayerPrefs.SetString("CarPlayerFARRARIPurchased",string.Empty);
 	PlayerPrefs.SetString("CarPlayerSURVOLTPurchased",string.Empty);

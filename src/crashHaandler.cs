@@ -214,6 +214,11 @@ public class crashHaandler : MonoBehaviour {
 		GameOverCamera.SetActive(true);
 		GameOverScoreBoard.SetActive(true);
 		PlayerPrefs.SetString("GameOver","True");
+		PlayerPrefs.SetString(Application.loadedLevelName,"_Completed");
+	}
+	void OnCollisionEnter(Collision collision)
+	{
+		OnCollisionWreack(collision.transform);
 	}
 	public void OnCollisionWreack(Transform collisionTransform)
 	{

@@ -175,6 +175,16 @@ public class touchDetectionObject : MonoBehaviour {
 	void charMoveTouched(RaycastHit hit){
 	}
 	
+	// The engine sends these when the button is pressed and released: the action runs on press.
+	void OnMouseDown(){
+		ClickAction();
+		changeButtonTexture();
+	}
+	
+	void OnMouseUp(){
+		ClearButtonTexture();
+	}
+	
 	
 	
 	public void  ClearButtonTexture() {

@@ -1,14 +1,20 @@
 using UnityEngine;
 
-public class TextChanger : MonoBehaviour {
-	public TextChanger PlayerPosition;
+public class DigitalTextMesh : MonoBehaviour {
+	public DigitalTextMesh PlayerPosition;
 	TextMesh text;
+	public rankingCarWayPoint carRank;
+	// the "lap/total" text crashHaandler sets when a lap ends
+	public string lapStr;
+	// the race's running time, minutes:seconds:milliseconds
+	public string currentTimeStr;
+	float raceTime;
 
 	public int carPosition;
 	public enum CurrentMode
 	{
        LAP_COMPLETED,KILOMETER_PERHOUR,
-       CAR_POSITION,PLAYER_POSITION,PLAYER_RANK
+       CAR_POSITION,PLAYER_POSITION,PLAYER_RANK,CURRENT_TIME
 	}
 
 	public WheelCollider wheelRL;
@@ -26,6 +32,12 @@ public class TextChanger : MonoBehaviour {
 	void FixedUpdate ()
 	{
 	
+		if(CURRENT_MODE == CurrentMode.LAP_COMPLETED)
+		{
+			// Keeps the text it holds until the first lap ends.
+			if(!string.IsNullOrEmpty(lapStr))
+				text.text = lapStr;
+		}
 		if(CURRENT_MODE == CurrentMode.KILOMETER_PERHOUR)
 		{
 			if(wheelRL == null){
@@ -56,13 +68,22 @@ public class TextChanger : MonoBehaviour {
 		}
 		if(CURRENT_MODE == CurrentMode.PLAYER_POSITION) 
 		{
-			// Copies the position from the linked TextChanger and shows it out of five cars.
+			// Copies the position from the linked DigitalTextMesh and shows it out of five cars.
 			carPosition = PlayerPosition.carPosition;
 			text.text = carPosition.ToString()+"/5";
 		}
 		if(CURRENT_MODE == CurrentMode.PLAYER_RANK)
 		{
 			text.text = carPosition.ToString();
+		}
+		if(CURRENT_MODE == CurrentMode.CURRENT_TIME)
+		{
+			// Counts game time from the race start until the game is over.
+			if(PlayerPrefs.GetString("RaceStart") == "True" && PlayerPrefs.GetString("GameOver") != "True")
+				raceTime += Time.deltaTime;
+			int ms = (int)(raceTime * 1000);
+			currentTimeStr = (ms / 60000).ToString("00") + ":" + (ms / 1000 % 60).ToString("00") + ":" + (ms % 1000).ToString("000");
+			text.text = currentTimeStr;
 		}
 	}
 
