@@ -241,6 +241,15 @@ public class RaceScene
 		slide.NItrogenButton = Make("NitroButton", board, new Vector3(8, 0, 0));
 		slide.originalPositions = new Vector3[4];
 
+		Text("playerTimeTaken", ResultBoard(ui).transform, DigitalTextMesh.CurrentMode.PLAYER_RANK);
+
+		ui.gameObject.SetActive(false);
+		return ui.gameObject;
+	}
+
+	// The result panels, which slide in and then give way to the score board.
+	public static ResultScreenUIAnimation ResultBoard(Transform ui)
+	{
 		GameObject scoreBoard = Make("ScoreBoard", ui, Vector3.zero);
 		scoreBoard.SetActive(false);
 		GameObject result = Make("resultScoreBoard", ui, Vector3.zero);
@@ -250,10 +259,7 @@ public class RaceScene
 		panels.blueLine = Make("blueLine", result.transform, Vector3.zero);
 		panels.ResultScoreBoard = scoreBoard;
 		panels.originalPositions = new Vector3[4];
-		Text("playerTimeTaken", result.transform, DigitalTextMesh.CurrentMode.PLAYER_RANK);
-
-		ui.gameObject.SetActive(false);
-		return ui.gameObject;
+		return panels;
 	}
 
 	// Steers the car to the next corner of its lane and sets its speed along its heading.

@@ -261,16 +261,9 @@ public class ButtonTests : GameTest
 	[Fact]
 	public void ResultPanelsSlideInThenTheScoreBoardReplacesThem()
 	{
-		GameObject result = Obj("resultScoreBoard", Vector3.zero), board = Obj("ScoreBoard", Vector3.zero);
-		board.SetActive(false);
-		result.SetActive(false);
-		ResultScreenUIAnimation panels = result.AddComponent<ResultScreenUIAnimation>();
-		panels.redline = Obj("redline", Vector3.zero, result.transform);
-		panels.rankBoard = Obj("rankBoard", Vector3.zero, result.transform);
-		panels.blueLine = Obj("blueLine", Vector3.zero, result.transform);
-		panels.ResultScoreBoard = board;
-		panels.originalPositions = new Vector3[4];
-		result.SetActive(true);
+		ResultScreenUIAnimation panels = null;
+		Engine.Load(delegate { panels = RaceScene.ResultBoard(Obj("UI", Vector3.zero).transform); });
+		GameObject result = panels.gameObject, board = panels.ResultScoreBoard;
 		Engine.Step(Engine.FrameTime);
 		Assert.True(panels.rankBoard.transform.localPosition.y > 1900);
 		Engine.Step(1.9f);

@@ -36,6 +36,12 @@ public class RaceTests : GameTest
 
 	void Press(string button) { RaceScene.Press(race.UI("2DCamera").GetComponent<Camera>(), race.UI(button)); }
 
+	void Tap(string button)
+	{
+		Press(button);
+		RaceScene.Release();
+	}
+
 	[Theory]
 	[InlineData("", "CarPlayerWHITE", "CarPlayerSPORTS")]
 	[InlineData("CarPlayerSPORTS", "CarPlayerSPORTS", "CarPlayerWHITE")]
@@ -360,14 +366,12 @@ public class RaceTests : GameTest
 	{
 		Race();
 		ToRaceStart();
-		Press("PauseButton");
-		RaceScene.Release();
+		Tap("PauseButton");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal("False", PlayerPrefs.GetString("RaceStart"));
 		Assert.True(race.UI("PauseMenu").activeSelf);
 		Assert.False(race.UI("gameScoreBoard").activeSelf);
-		Press("ResumeButton");
-		RaceScene.Release();
+		Tap("ResumeButton");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal("True", PlayerPrefs.GetString("RaceStart"));
 		Assert.False(race.UI("PauseMenu").activeSelf);
@@ -382,14 +386,11 @@ public class RaceTests : GameTest
 		Transform camera = race.mainCamera.transform;
 		Vector3 pivot1 = Child(race.player, "cameraPivot1").transform.position, pivot2 = Child(race.player, "cameraPivot2").transform.position;
 		Assert.True(Vector3.Distance(camera.position, pivot1) > 0.5f);
-		Press("CameraButton");
-		RaceScene.Release();
+		Tap("CameraButton");
 		Near(pivot1, camera.position);
-		Press("CameraButton");
-		RaceScene.Release();
+		Tap("CameraButton");
 		Near(pivot2, camera.position);
-		Press("CameraButton");
-		RaceScene.Release();
+		Tap("CameraButton");
 		Assert.True(Vector3.Distance(camera.position, pivot1) > 0.5f && Vector3.Distance(camera.position, pivot2) > 0.5f);
 	}
 
