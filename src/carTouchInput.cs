@@ -23,12 +23,12 @@ public class carTouchInput : MonoBehaviour {
 	}
 	
 	void leftDrift(){
-		steer(-maxSteerAngle);
+		leftDirection();
 		PlayerPrefs.SetString("handBrakeInput","true");
 	}
 	
 	void rightDrift(){
-		steer(maxSteerAngle);
+		rightDirection();
 		PlayerPrefs.SetString("handBrakeInput","true");
 	}
 	

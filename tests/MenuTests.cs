@@ -7,6 +7,7 @@ public class MenuTests : GameTest
 	Camera camera;
 	GameObject[] cars, panels;
 	GameObject play, buy, noCredits, header;
+	Vector3 headerAtStart;
 	touchDetectionObject next, previous, buyButton, playButton;
 
 	static string[] names = { "CarPlayerWHITE", "CarPlayerFORD", "CarPlayerSPORTS" };
@@ -48,6 +49,8 @@ public class MenuTests : GameTest
 			slide.Previousbtn = previous.gameObject;
 			slide.originalPositions = new Vector3[4];
 		});
+		Engine.Step(Engine.FrameTime);
+		headerAtStart = header.transform.position;
 		Engine.Step(2);
 	}
 
@@ -68,6 +71,7 @@ public class MenuTests : GameTest
 		PlayerPrefs.SetString("CarPlayerSPORTSPurchased", "purchased");
 		PlayerPrefs.SetString("SelectedCarName", "CarPlayerWHITE");
 		Garage();
+		Assert.True(headerAtStart.y > 500);
 		Near(new Vector3(0, 3, 0), header.transform.position);
 		Near(new Vector3(3, 0, 0), next.transform.position);
 		Assert.True(cars[0].activeSelf);
