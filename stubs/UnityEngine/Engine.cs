@@ -194,7 +194,7 @@ namespace UnityEngine
 		{
 			if (nowActive && loading > 0) return;
 			List<MonoBehaviour> changed = new List<MonoBehaviour>();
-			Collect(go, changed);
+			go.Collect(changed);
 			foreach (MonoBehaviour mb in changed)
 			{
 				if (nowActive)
@@ -208,12 +208,6 @@ namespace UnityEngine
 					routines.RemoveAll(r => r.owner == (object)mb);
 				}
 			}
-		}
-		static void Collect(GameObject go, List<MonoBehaviour> into)
-		{
-			into.AddRange(go.components.OfType<MonoBehaviour>());
-			foreach (Transform child in go.transform.children)
-				if (child.gameObject.activeSelf) Collect(child.gameObject, into);
 		}
 
 		internal static void Resume(Routine r)

@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -101,7 +100,8 @@ namespace UnityEngine
 			if (activeInHierarchy) Collect(found);
 			return found.ToArray();
 		}
-		void Collect<T>(List<T> found) where T : Component
+		// The object's components and those of its children that are active themselves.
+		internal void Collect<T>(List<T> found) where T : Component
 		{
 			foreach (Component c in components) if (c is T t) found.Add(t);
 			foreach (Transform child in transform.children)
