@@ -115,6 +115,7 @@ public class CarSmoothFollowOld : MonoBehaviour
 	void OnDisable()
 	{
 		distance=distanceStatic;
+		CancelInvoke("ChangingRotationDamping");
 	}
 	
 	private float LastRotationAngle;
@@ -166,7 +167,7 @@ public class CarSmoothFollowOld : MonoBehaviour
 		
 		// Damp the rotation around the y-axis
 		
-		currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, rotationDamping * Time.deltaTime);
+		currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, (DriftMode ? rotationDampingTemp : rotationDamping) * Time.deltaTime);
 		// Damp the height
 		
 		currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
@@ -175,14 +176,15 @@ public class CarSmoothFollowOld : MonoBehaviour
 		Quaternion currentRotation = Quaternion.Euler(0, currentRotationAngle, 0);
 		
 		// Set the position of the camera on the x-z plane to:
-		// distance meters behind the target
+		// distance meters behind the target, as the drift, nitro and wreck views last set it
+		distance=distanceTemp;
 		transform.position = target.position;
 		// The camera is placed distance behind along the damped yaw, not the target's own yaw, so
 		// the orbit lags behind turns.
 		transform.position -= currentRotation * Vector3.forward * distance;
 		
 		// Set the height of the camera
-		transform.position = new Vector3(transform.position.x, (currentHeight)+height, transform.position.z);
+		transform.position = new Vector3(transform.position.x, currentHeight, transform.position.z);
 		
 		// Always look at the target
 		transform.LookAt(new Vector3(target.position.x,(target.position.y+heightOffset),target.position.z));
@@ -195,7 +197,7 @@ public class CarSmoothFollowOld : MonoBehaviour
 	
 	/// <summary>
 	/// Runs once a second. On the camera1 view, a saved carSpeed above 120 loosens the damping to
-	/// 0.8, otherwise it is 3. Every other view uses 10.
+	/// 0.8, otherwise it is 3. Every other view uses 10. While drifting, rotationDampingTemp is used.
 	/// </summary>
 	void ChangingRotationDamping()
 	{

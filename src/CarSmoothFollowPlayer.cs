@@ -85,14 +85,14 @@ public class CarSmoothFollowPlayer : MonoBehaviour {
 		}
 		
 		
-		if(PlayerPrefs.GetString("SelectedCarName") == "CarPlayerBUGATTI"){
+		else if(PlayerPrefs.GetString("SelectedCarName") == "CarPlayerBUGATTI"){
 			height=-0.5f;
 			Angle=25;
 		}
 		
 		
 		
-		if(PlayerPrefs.GetString("SelectedCarName") == "CarPlayerLAMBOGINI"){
+		else if(PlayerPrefs.GetString("SelectedCarName") == "CarPlayerLAMBOGINI"){
 			distance=5;
 		}else if(PlayerPrefs.GetString("SelectedCarName") == "CarPlayerSURVOLT"){
 			height=-0.7f;

@@ -341,6 +341,7 @@ public class ToggleObjectTrigger : MonoBehaviour
 	void compareRatioWithPredefiedSets(float currentRatio)
 	{
 		//how bigger the matching ratio is
+		float[] presets = (float[])UIScreenResolutions.ratioArray.Clone();
 		for (int i = 0; i < UIScreenResolutions.ratioArray.Length; i++) {
 
 			// The presets are overwritten in place with their distances, so after this call
@@ -360,9 +361,7 @@ public class ToggleObjectTrigger : MonoBehaviour
 				
 		}
 		
-		// Adding currentRatio back to the distance only recovers the preset when the preset is
-		// above the screen ratio.
-		Debug.Log("pos val:"+elementIndex + "Closest Screen Ratio"+(UIScreenResolutions.ratioArray[elementIndex] + currentRatio));
+		Debug.Log("pos val:"+elementIndex + "Closest Screen Ratio"+presets[elementIndex]);
 		
 		//activating the prefab with the close matching ratio
 		UIScreenResolutions.ratioPrefab[elementIndex].SetActive(true);

@@ -15,13 +15,12 @@ public class ResultScreenUIAnimation : MonoBehaviour {
 	public Vector3[] originalPositions;
 	public GameObject ResultScoreBoard;
 	
-	void Start () {
+	void Awake () {
     	
 		Animate();
 	}
 	/// <summary>
-	/// The coroutine begins in OnEnable, which runs before Start, so the positions it reads may not
-	/// be saved yet on the first enable.
+	/// The coroutine begins in OnEnable, which runs after Awake has saved the positions.
 	/// </summary>
 	void OnEnable()
 	{

@@ -129,6 +129,9 @@ public class ScrollViewCamera : MonoBehaviour {
 					OnTouch=false;					
 				}
 			} 
+		}else{
+			// No finger is down, also when the ended phase fell between two fixed steps.
+			OnTouch=false;
 		} 
 	}
 	

@@ -325,8 +325,10 @@ public class crashHaandler : MonoBehaviour {
 	  if( !resetCar && PlayerPrefs.GetString ("handBrakeInput") == "false" )
 	  {
 		// GameObject.Find returns null when "currentWayPoint" is still empty, as it is before the
-		// first waypoint trigger, so the next line would throw.
+		// first waypoint trigger; the car then goes back to the first waypoint.
 		GameObject resetPoint = GameObject.Find(PlayerPrefs.GetString("currentWayPoint"));
+		if(resetPoint == null)
+			resetPoint = CurrentWayPoint.gameObject;
 		transform.position = resetPoint.transform.position;
 		transform.rotation = resetPoint.transform.rotation;
 		rigidbody.velocity = Vector3.zero;
@@ -389,6 +391,8 @@ public class crashHaandler : MonoBehaviour {
   {
     
 	GameObject resetPoint = GameObject.Find(PlayerPrefs.GetString("currentWayPoint"));
+	if(resetPoint == null)
+		resetPoint = CurrentWayPoint.gameObject;
     myTransform.position = resetPoint.transform.position;
     myTransform.rotation = resetPoint.transform.rotation;
     unityCustomStatic.ResetPhysisRigidBody(rigidbody);

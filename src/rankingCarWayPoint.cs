@@ -104,7 +104,8 @@ public class rankingCarWayPoint : MonoBehaviour
 				else
 				{
 					LAP_VALUE++;
-					currentWayPointValue = 0;
+					// Below waypoint 0's index, so a car that has passed waypoint 0 ranks ahead.
+					currentWayPointValue = -1;
 					NextwayPoints = wayPoint[0];
 				}
 

@@ -33,9 +33,8 @@ public class textureChangerT : MonoBehaviour {
 		else if(!PlayInLoop && texturechangerEnable){
 			
 			if(delta1>singleloopSpeed){
-				// The frame count is stored in PlayerPrefs under one shared key, so all instances
-				// move the same counter.
-				jOnce = PlayerPrefs.GetInt("jOnce")+1;//Detects current frame
+				// Each instance counts its own frames; the count is also stored under "jOnce".
+				jOnce = jOnce+1;//Detects current frame
 				// When the last frame is reached the changer stops and can play an animation as it
 				// ends.
 				if(jOnce==totalFCountEnd){
@@ -51,9 +50,9 @@ public class textureChangerT : MonoBehaviour {
 				}
 				
 				if(frames != null){
-					// jOnce must stay below frames.Length, so totalFCountEnd must not be more than
-					// that length.
-					renderer.material.mainTexture = frames[jOnce];
+					// totalFCountEnd must not be more than frames.Length; at that length the last
+					// frame is held for the final step.
+					renderer.material.mainTexture = frames[Mathf.Min(jOnce, frames.Length-1)];
 				}
 				
 				PlayerPrefs.SetInt("jOnce",jOnce);

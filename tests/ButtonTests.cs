@@ -209,10 +209,21 @@ public class ButtonTests : GameTest
 		single.playAnimAtEnd = true;
 		single.gameobject = end;
 		single.animName = "fade";
-		Engine.Step(1);
+		// A second changer in the same scene, set to run through all the frames.
+		GameObject whole = Obj("Whole", Vector3.zero);
+		whole.AddComponent<MeshRenderer>();
+		textureChangerT all = whole.AddComponent<textureChangerT>();
+		SetSerialized(all, "PlayInLoop", false);
+		all.frames = frames;
+		all.totalFCountEnd = frames.Length;
+		all.singleloopSpeed = 0.1f;
+		Engine.Step(1.5f);
 		Assert.Same(frames[4], once.renderer.material.mainTexture);
 		Assert.False(single.texturechangerEnable);
 		Assert.True(end.animation.IsPlaying("fade"));
+		Assert.Same(frames[7], whole.renderer.material.mainTexture);
+		Assert.False(all.texturechangerEnable);
+		Assert.DoesNotContain(Engine.Log, line => line.StartsWith("Error"));
 		single.resetCount();
 		Assert.Same(frames[0], once.renderer.material.mainTexture);
 		Assert.True(single.texturechangerEnable);
@@ -262,13 +273,18 @@ public class ButtonTests : GameTest
 	public void ResultPanelsSlideInThenTheScoreBoardReplacesThem()
 	{
 		ResultScreenUIAnimation panels = null;
-		Engine.Load(delegate { panels = RaceScene.ResultBoard(Obj("UI", Vector3.zero).transform); });
+		Engine.Load(delegate
+		{
+			panels = RaceScene.ResultBoard(Obj("UI", Vector3.zero).transform);
+			panels.rankBoard.transform.localPosition = new Vector3(0, 50, 0);
+			panels.blueLine.transform.localPosition = new Vector3(0, -50, 0);
+		});
 		GameObject result = panels.gameObject, board = panels.ResultScoreBoard;
 		Engine.Step(Engine.FrameTime);
 		Assert.True(panels.rankBoard.transform.localPosition.y > 1900);
 		Engine.Step(1.9f);
-		Near(Vector3.zero, panels.rankBoard.transform.localPosition);
-		Near(Vector3.zero, panels.blueLine.transform.localPosition);
+		Near(new Vector3(0, 50, 0), panels.rankBoard.transform.localPosition);
+		Near(new Vector3(0, -50, 0), panels.blueLine.transform.localPosition);
 		Assert.True(result.activeSelf);
 		Engine.Step(0.2f);
 		Assert.True(board.activeSelf);

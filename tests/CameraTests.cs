@@ -109,6 +109,7 @@ public class CameraTests : GameTest
 		Assert.Equal(60f, old.camera.fieldOfView, 3);
 		Assert.Equal(0.8f, old.rotationDamping);
 		Assert.True(old.transform.position.z < car.transform.position.z - 15);
+		Assert.Equal(car.transform.position.y + old.height, old.transform.position.y, 1);
 		PlayerPrefs.SetInt("carSpeed", 50);
 		Engine.Step(1);
 		Assert.Equal(3f, old.rotationDamping);
@@ -127,9 +128,14 @@ public class CameraTests : GameTest
 		Assert.Equal(10f, old.rotationDamping);
 
 		old.Drifting();
-		Assert.Equal(0.051f, old.rotationDampingTemp);
+		car.transform.rotation = Quaternion.Euler(0, 90, 0);
+		Engine.Step(1);
+		Assert.True(old.transform.eulerAngles.y < 10);
+		Vector3 behind = old.target.position - old.transform.position;
+		Assert.Equal(20.1f, new Vector2(behind.x, behind.z).magnitude, 3);
 		old.NoDrifting();
-		Assert.Equal(3f, old.rotationDampingTemp);
+		Engine.Step(1);
+		Assert.True(old.transform.eulerAngles.y > 80);
 	}
 
 	[Fact]

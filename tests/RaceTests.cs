@@ -252,7 +252,10 @@ public class RaceTests : GameTest
 	public void AStoppedCarGoesBackToItsWaypointUnlessTheHandBrakeIsOn()
 	{
 		Race();
+		// Standing before the first waypoint, it goes to that waypoint.
+		Place(race.player, new Vector3(0, 0, -30), 0);
 		ToRaceStart();
+		Near(Vector3.zero, race.player.transform.position);
 		Drive(1.5f);
 		PlayerPrefs.SetString("handBrakeInput", "true");
 		Place(race.player, new Vector3(0, 0, 30), 0);

@@ -271,6 +271,8 @@ namespace UnityEngine
 			Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.time + time, rate = repeatRate });
 		}
 
+		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
+
 		internal override Component Copy()
 		{
 			MonoBehaviour copy = (MonoBehaviour)base.Copy();
