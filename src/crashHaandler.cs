@@ -57,6 +57,7 @@ public class crashHaandler : MonoBehaviour {
         // Assumes the waypoint group has at least two children; with fewer, indexing wayPoint[1]
         // throws and Start stops here.
         CurrentWayPoint = wayPoint[0];
+        PlayerPrefs.SetString("currentWayPoint", CurrentWayPoint.name);
         NextwayPoints = wayPoint[1];
         playerRankingScript = GetComponent("rankingCarWayPoint") as rankingCarWayPoint;
         StartCoroutine(AssignWheelMesh());
@@ -324,11 +325,8 @@ public class crashHaandler : MonoBehaviour {
 	{
 	  if( !resetCar && PlayerPrefs.GetString ("handBrakeInput") == "false" )
 	  {
-		// GameObject.Find returns null when "currentWayPoint" is still empty, as it is before the
-		// first waypoint trigger; the car then goes back to the first waypoint.
+		// Before the first waypoint trigger, "currentWayPoint" holds the first waypoint, set in Start.
 		GameObject resetPoint = GameObject.Find(PlayerPrefs.GetString("currentWayPoint"));
-		if(resetPoint == null)
-			resetPoint = CurrentWayPoint.gameObject;
 		transform.position = resetPoint.transform.position;
 		transform.rotation = resetPoint.transform.rotation;
 		rigidbody.velocity = Vector3.zero;
@@ -391,8 +389,6 @@ public class crashHaandler : MonoBehaviour {
   {
     
 	GameObject resetPoint = GameObject.Find(PlayerPrefs.GetString("currentWayPoint"));
-	if(resetPoint == null)
-		resetPoint = CurrentWayPoint.gameObject;
     myTransform.position = resetPoint.transform.position;
     myTransform.rotation = resetPoint.transform.rotation;
     unityCustomStatic.ResetPhysisRigidBody(rigidbody);
