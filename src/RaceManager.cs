@@ -269,7 +269,7 @@ public class ToggleObjectTrigger : MonoBehaviour
 				cameraRefrence.mainCameraRef.cameraSwitchView[1] = T.transform ;
 			}
 			else if(T.gameObject.name =="Light"){
-				refreneceToScript.carBrakeLight = T.gameObject as GameObject;
+				refreneceToScript.carBrakeLight = T.gameObject;
 			}
 		}
 

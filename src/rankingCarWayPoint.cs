@@ -38,7 +38,7 @@ public class rankingCarWayPoint : MonoBehaviour
 		
 		if(gameObject.tag == "CarModel")
 		{
-			raceMgr = GameObject.Find("RaceManager").GetComponent<RaceManager>() as RaceManager;
+			raceMgr = GameObject.Find("RaceManager").GetComponent<RaceManager>();
 		}
 	}
 	

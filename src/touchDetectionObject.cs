@@ -352,7 +352,7 @@ public class touchDetectionObject : MonoBehaviour {
 			tempGo.transform.localPosition=Vector3.zero;
 			tempGo.transform.localEulerAngles=Vector3.zero;
 			tempGo.transform.localScale=Vector3.one;
-			Rigidbody instantiatedProjectile = (Rigidbody)tempGo.rigidbody;
+			Rigidbody instantiatedProjectile = tempGo.rigidbody;
 			// A local velocity of -100 on z is turned into world space by this button's rotation.
 			// The prefab must carry a Rigidbody.
 			instantiatedProjectile.velocity = transform.TransformDirection(new Vector3(0, 0, -100));
