@@ -9,11 +9,11 @@ public class carUIPhysics : MonoBehaviour
 
     private void Awake()
     {
-        this.initPos = base.transform.position;
+        initPos = transform.position;
     }
 
     private void OnEnable()
     {
-        base.transform.position = this.initPos;
+        transform.position = initPos;
     }
 }
