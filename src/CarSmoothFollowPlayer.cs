@@ -36,7 +36,7 @@ public class CarSmoothFollowPlayer : MonoBehaviour {
 	public Transform radarCamera;
 	public Transform raderCameraOutline;
 	
-	private float x=0;
+	private float radarYaw=0;
 	
 	public bool nitrogenActive=false;
 	Vector3 cPos;
@@ -116,7 +116,7 @@ public class CarSmoothFollowPlayer : MonoBehaviour {
 			// set, for rendering only.
 			transform.eulerAngles = new Vector3(transform.eulerAngles.x  - 20 ,transform.eulerAngles.y,Mathf.Clamp(tiltAngle,-40.00f,40.00f));			
 			// The yaw is stored here and used as the radar's heading in the next Update.
-			x=target.eulerAngles.y;
+			radarYaw=target.eulerAngles.y;
 			
 			
 			if(PlayerPrefs.GetInt("carSpeed")>120){
@@ -141,7 +141,7 @@ public class CarSmoothFollowPlayer : MonoBehaviour {
 		
 		
 		// The radar looks straight down and turns with the car's yaw.
-		radarCamera.localRotation = Quaternion.Euler(90,x,0);
+		radarCamera.localRotation = Quaternion.Euler(90,radarYaw,0);
 		
 		// Both radar transforms copy this camera's x and z but keep their own height.
 		cPos=transform.position;

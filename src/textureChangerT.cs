@@ -6,7 +6,7 @@ public class textureChangerT : MonoBehaviour {
 	public float fps = 10.0f;	
 	
 	public GameObject thisGameObject;
-	private float j = 0;											//Helper variable to keep track of current frame
+	private float loopFrame = 0;											//Helper variable to keep track of current frame
 	private float k = 0;											
 	
 	void Start () {
@@ -19,25 +19,25 @@ public class textureChangerT : MonoBehaviour {
 	 public float singleloopSpeed = 0.13f;
 	private float e;
 	public bool texturechangerEnable = true;
-	private float delta1;
+	private float stepTimer;
 	void Update () {
 		
 		// The looped mode uses time to pick a frame, e.g. 2.35s at 10 fps with 8 frames gives
 		// frame 7.
 		if(PlayInLoop){
 			if(name==thisGameObject.name){
-			j = Time.time * fps;
-			j %= frames.Length; 
-			renderer.material.mainTexture = frames[(int)j];}
+			loopFrame = Time.time * fps;
+			loopFrame %= frames.Length; 
+			renderer.material.mainTexture = frames[(int)loopFrame];}
 		}
 		else if(!PlayInLoop && texturechangerEnable){
 			
-			if(delta1>singleloopSpeed){
+			if(stepTimer>singleloopSpeed){
 				// Each instance counts its own frames; the count is also stored under "jOnce".
-				jOnce = jOnce+1;//Detects current frame
+				singlePlayFrame = singlePlayFrame+1;//Detects current frame
 				// When the last frame is reached the changer stops and can play an animation as it
 				// ends.
-				if(jOnce==totalFCountEnd){
+				if(singlePlayFrame==totalFCountEnd){
 					texturechangerEnable = false;
 					if(playAnimAtEnd){
 						if(animName!=string.Empty)
@@ -52,15 +52,15 @@ public class textureChangerT : MonoBehaviour {
 				if(frames != null){
 					// totalFCountEnd must not be more than frames.Length; at that length the last
 					// frame is held for the final step.
-					renderer.material.mainTexture = frames[Mathf.Min(jOnce, frames.Length-1)];
+					renderer.material.mainTexture = frames[Mathf.Min(singlePlayFrame, frames.Length-1)];
 				}
 				
-				PlayerPrefs.SetInt("jOnce",jOnce);
+				PlayerPrefs.SetInt("jOnce",singlePlayFrame);
 				
-				delta1 = 0;
+				stepTimer = 0;
 			}
 			else{
-				delta1 += Time.deltaTime;
+				stepTimer += Time.deltaTime;
 			}
 		
 		}
@@ -70,17 +70,17 @@ public class textureChangerT : MonoBehaviour {
 	public bool playAnimAtEnd;
 	public GameObject gameobject;
 	public string animName;
-	int jOnce;
+	int singlePlayFrame;
 	/// <summary>
 	/// Goes back to the first frame so the single play can run again.
 	/// </summary>
 	public void resetCount()
 	{
-			jOnce = 0;
+			singlePlayFrame = 0;
 		texturechangerEnable = true;
 				PlayerPrefs.SetInt("jOnce",0);
 		if(frames != null){
-					renderer.material.mainTexture = frames[jOnce];
+					renderer.material.mainTexture = frames[singlePlayFrame];
 				}
 	}
 }
