@@ -165,12 +165,11 @@ public class ScrollViewCamera : MonoBehaviour {
 		
 		
 		
-		// The spring-back runs only after release. The lower target, minHeight+Distance, equals
-		// MinDist.
+		// The spring-back runs only after release.
 		if(!OnTouch){
 		
 			if(myTransform.position.y<MinDist){			
-				myTransform.position=new Vector3(myTransform.position.x,Mathf.Lerp(myTransform.position.y, minHeight+Distance, Time.deltaTime*10),myTransform.position.z);
+				myTransform.position=new Vector3(myTransform.position.x,Mathf.Lerp(myTransform.position.y, MinDist, Time.deltaTime*10),myTransform.position.z);
 			} 	
 			
 			if(myTransform.position.y>MaxDist){
