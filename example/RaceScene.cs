@@ -130,7 +130,8 @@ public class RaceScene
 		Ranking(ai);
 		nextCorner[player] = nextCorner[ai] = 0;
 
-		float[] ratios = { 1.33f, 1.5f, 1.67f, 1.78f, 1.6f };
+		// One layout for each screen ratio the manager chooses among.
+		float[] ratios = manager.UIScreenResolutions.ratioArray;
 		layouts = new GameObject[ratios.Length];
 		for (int i = 0; i < ratios.Length; i++) layouts[i] = Layout("UI_" + ratios[i], new Vector3(i * 100, 500, 0), follow);
 
